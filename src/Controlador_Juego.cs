@@ -83,11 +83,11 @@ public class Controlador_Juego : MonoBehaviour {
         piernas = Resources.LoadAll("Texturas/Piernas", typeof(Sprite));
         torsos = Resources.LoadAll("Texturas/Torsos", typeof(Sprite));
 
-        // Resets the preview to sprite 0, but the body rebuild below uses the current selection
-        // indices, which reiniciar does not reset.
-        contenedorBrazo.sprite = (Sprite)brazos[0];
-        contenedorPierna.sprite = (Sprite)piernas[0];
-        contenedorTorso.sprite = (Sprite)torsos[0];
+        // Shows the current selection, which reiniciar keeps, so the preview matches the body
+        // rebuilt below.
+        contenedorBrazo.sprite = (Sprite)brazos[brazo_seleccionado];
+        contenedorPierna.sprite = (Sprite)piernas[pierna_seleccionado];
+        contenedorTorso.sprite = (Sprite)torsos[torso_seleccionado];
         
         // Rebuilds all three slots so the built figure matches the selection after a restart.
         creadorEsclavos.GetComponent<Controlador_Cuerpo>().AgregarParteCuerpo((ParteCuerpo)System.Enum.Parse(typeof(ParteCuerpo), brazos[brazo_seleccionado].name));
@@ -143,6 +143,12 @@ public class Controlador_Juego : MonoBehaviour {
         
         tiempo = maxTime;
         txtTimer.text = "Tiempo: " + tiempo + " seg";
+
+        //devolver el gordo a su posicion inicial, en reposo
+        gordo.transform.position = posicionInicialGordo;
+        gordo.rigidbody.velocity = Vector3.zero;
+        gordo.rigidbody.useGravity = false;
+        creadorEsclavos.GetComponent<BoxCollider>().enabled = true;
         
         //remover antiguo
         for (int i = 0; i < gordo.transform.childCount ; i++) {
