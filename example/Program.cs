@@ -75,6 +75,6 @@ static void MostrarObjeto(Transform objeto, string sangria)
 	if (imagen != null && imagen.sprite != null)
 		linea += " [" + imagen.sprite.name + "]";
 	Console.WriteLine(linea);
-	for (int i = 0; i < objeto.transform.childCount; i++)
+	for (int i = 0; i < objeto.childCount; i++)
 		MostrarObjeto(objeto.GetChild(i), sangria + "  ");
 }
