@@ -163,6 +163,7 @@ public class JuegoTests
 		Assert.True(collider.enabled);
 
 		Pulsar(() => escena.Menus.Continuar(1));
+		Assert.False(escena.ControladorJuego.gordo.rigidbody.useGravity);
 		peso = Peso(escena);
 		Assert.True(ElegirFuerza(escena, peso + 4) || ElegirFuerza(escena, peso - 4));
 		Jugar(escena);
