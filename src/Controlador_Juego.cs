@@ -11,9 +11,9 @@ public class Controlador_Juego : MonoBehaviour {
     /// weight 8 exactly.
     /// </summary>
     int[] pesos = {17, 13, 8 };
-    int[] resitenciaBrazos = { 1, 3, 2 };
-    int[] resitenciaPiernas = { 3, 7, 5 };
-    int[] resitenciaTorsos = { 4, 8, 6 };
+    int[] resistenciaBrazos = { 1, 3, 2 };
+    int[] resistenciaPiernas = { 3, 7, 5 };
+    int[] resistenciaTorsos = { 4, 8, 6 };
 
     /// <summary>
     /// These must equal the number of prefabs and sprites in each Resources folder, or the Random
@@ -212,7 +212,7 @@ public class Controlador_Juego : MonoBehaviour {
 
     bool calcularResultado()
     {
-        int resistencia = resitenciaBrazos[brazo_seleccionado] + resitenciaPiernas[pierna_seleccionado] + resitenciaTorsos[torso_seleccionado];
+        int resistencia = resistenciaBrazos[brazo_seleccionado] + resistenciaPiernas[pierna_seleccionado] + resistenciaTorsos[torso_seleccionado];
                 
         Debug.Log("resistencia" + resistencia);
         Debug.Log("peso" + pesos[gordo_seleccionado]);
