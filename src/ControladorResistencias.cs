@@ -1,5 +1,9 @@
 using UnityEngine;
 
+/// <summary>
+/// Resistencia holds a material with a strength from 1 to 3, enforced only by the inspector Range
+/// attribute.
+/// </summary>
 [System.Serializable]
 public class Resistencia
 {
@@ -8,10 +12,6 @@ public class Resistencia
 	public int ValorResistencia = 1;
 }
 
-/// <summary>
-/// Resistencia holds a material with a strength from 1 to 3, enforced only by the inspector Range
-/// attribute.
-/// </summary>
 public class ControladorResistencias : MonoBehaviour {
 
 	private Controlador_Juego Script_Controlador_Juego;
